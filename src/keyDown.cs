@@ -1,0 +1,69 @@
+using UnityEngine;
+using pumpkin.events;
+using pumpkin.display;
+
+public class keyDown : MonoBehaviour {
+	
+	bool apretado;
+	MovieClip yesb;
+	MovieClip nob;
+	
+	// Use this for initialization
+	void Start () {
+		// This object persists across scene loads so the back key works in every scene.
+		DontDestroyOnLoad(transform.gameObject);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(Input.GetKeyDown(KeyCode.Escape)){
+			if(!apretado){				
+				// The back key pauses only during play (faseMenu 4) and never while the options
+				// screen is open.
+				if(staticVars.faseMenu == 4 && !staticVars.enOptions){
+					if( GameObject.Find("camara2D").GetComponent<UniSwfControl>().apretarPauseMetodo()){
+					}
+				}
+			}else{
+				backToGame();
+			}
+		}
+	}
+	
+	private void clickNob (CEvent e){
+		moreGames();
+		backToGame();
+	}
+	
+	private void clickYesb (CEvent e)
+	{
+		Application.Quit();
+	}
+	
+	private void backToGame(){
+		// Time only resumes when the options screen isn't open, so options keep play paused.
+		apretado = false;
+		if(!staticVars.enOptions)
+			Time.timeScale = 1f;
+	}
+	
+	private void moreGames(){
+		Application.OpenURL("http://www.lantavik.com/android.php?utm_campaign="+staticVars.gameNameLink+"&utm_source=MOBILE");
+		if(GoogleAnalytics.instance)
+			GoogleAnalytics.instance.LogScreen (staticVars.gameName+"/exit panel more games button");
+	}
+	
+	public void OnApplicationPause(bool paused)
+	{
+		if(paused)
+		{
+		    
+		}else{
+			// On resume the audio is muted again if sound is turned off.
+			if(staticVars.sinSonido){
+	            AudioListener.pause = true;
+			}
+		}
+		
+	}
+}
