@@ -398,18 +398,18 @@ public class CarControl : MonoBehaviour
 		string nombreColider = colider.name;
 		if(nombreColider.Substring(0,3) == "cru"){
 			if(colider.transform.parent.name == "TriggersCrucesHorizontal" || colider.transform.parent.name == "TriggersCrucesVerticales"){
-				// Name layout: "cruce", then the axis digit at index 5 (1 horizontal, 0 vertical),
-				// then the direction digit at index 6, then the destination number.
+				// Name layout (triggersMapa): "cruce", the axis digit at index 5 (1 horizontal, 0
+				// vertical), "_", the direction digit at index 7, "_", then the destination number.
 				if(nombreColider.Substring(0,5) == "cruce"){
 					// Only one traffic change is started while slot 0 is zero.
 					if(staticVars.cambiaAutosParametros[0] == 0){
-						if(obtenerSentido(int.Parse(nombreColider.Substring(5,1))) == int.Parse(nombreColider.Substring(6,1))){
+						if(obtenerSentido(int.Parse(nombreColider.Substring(5,1))) == int.Parse(nombreColider.Substring(7,1))){
 							staticVars.cambiaAutosParametros[0] = 1;
 							staticVars.cambiaAutosParametros[1] = int.Parse(nombreColider.Substring(5,1));
-							staticVars.cambiaAutosParametros[2] = int.Parse(nombreColider.Substring(6,1));
-							staticVars.cambiaAutosParametros[3] = int.Parse(nombreColider.Substring(7));
+							staticVars.cambiaAutosParametros[2] = int.Parse(nombreColider.Substring(7,1));
+							staticVars.cambiaAutosParametros[3] = int.Parse(nombreColider.Substring(9));
 							staticVars.numAutosCambiados = 0;
-							Debug.Log("cambiando autos al destino "+nombreColider.Substring(7));
+							Debug.Log("cambiando autos al destino "+nombreColider.Substring(9));
 						}
 					}
 				}

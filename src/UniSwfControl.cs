@@ -238,7 +238,8 @@ public class UniSwfControl : MonoBehaviour {
 		goalMC.getChildByName<MovieClip>("mc").getChildByName<MovieClip>("moreGamesMC").addEventListener(MouseEvent.CLICK, botonMoreGames);
 		goalMC.getChildByName<MovieClip>("mc").getChildByName<MovieClip>("retryMC").addEventListener(MouseEvent.CLICK, botonRetry);
 		goalMC.getChildByName<MovieClip>("mc").getChildByName<MovieClip>("lantavikMC").addEventListener(MouseEvent.CLICK, botonLantaVik);
-		goalMC.getChildByName<MovieClip>("mc").getChildByName<MovieClip>("msg").addEventListener(MouseEvent.CLICK, botonFace);
+		staticVars.facebookButton=goalMC.getChildByName<MovieClip>("mc").getChildByName<MovieClip>("msg");
+		staticVars.facebookButton.addEventListener(MouseEvent.CLICK, staticVars.compartirFace);
 	}
 
 	private void botonFace(CEvent e) {
@@ -508,6 +509,7 @@ public class UniSwfControl : MonoBehaviour {
 	}
 
 	private void finJuego(string text){ 		
+		staticVars.tipoShare=text;
 		#region RDN
 		// The interstitial is shown on both loss and win, and only if one is ready. Start requests
 		// one ahead of time for this reason.

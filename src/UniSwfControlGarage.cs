@@ -1,10 +1,8 @@
 using UnityEngine;
 using pumpkin.display;
 using pumpkin.swf;
-using P31;
 using pumpkin.text;
 using pumpkin.events;
-using pumpkin.tween;
 
 public class UniSwfControlGarage : MonoBehaviour
 {

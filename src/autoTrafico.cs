@@ -351,8 +351,8 @@ public class autoTrafico : MonoBehaviour {
 	}
 	
 	void reseteaBody(){
-		// While faseMenu is 4 the car stays at flag 1 and never queues for a respawn.
-		if(staticVars.faseMenu != 4){
+		// In a race (faseMenu 4) the faded car is hidden and queued for a respawn.
+		if(staticVars.faseMenu == 4){
 			carroseria.renderer.enabled = false;
 			materialT.color = new Color(1f,1f,1f,1f);
 			carroseria.renderer.material = materialN;

@@ -7,6 +7,7 @@ public class keyDown : MonoBehaviour {
 	bool apretado;
 	MovieClip yesb;
 	MovieClip nob;
+	MovieClip salirMC;
 	
 	// Use this for initialization
 	void Start () {
@@ -23,6 +24,16 @@ public class keyDown : MonoBehaviour {
 				if(staticVars.faseMenu == 4 && !staticVars.enOptions){
 					if( GameObject.Find("camara2D").GetComponent<UniSwfControl>().apretarPauseMetodo()){
 					}
+				}else if(staticVars.faseMenu != 4){
+					// Outside a race the back key opens the exit panel and pauses time.
+					salirMC = new MovieClip("swfs/main01.swf:mc_exit");
+					yesb = salirMC.getChildByName<MovieClip>("yesb");
+					nob = salirMC.getChildByName<MovieClip>("nob");
+					yesb.addEventListener(MouseEvent.CLICK, clickYesb);
+					nob.addEventListener(MouseEvent.CLICK, clickNob);
+					staticVars.stage2dPass.addChild(salirMC);
+					Time.timeScale = 0f;
+					apretado = true;
 				}
 			}else{
 				backToGame();
@@ -43,6 +54,7 @@ public class keyDown : MonoBehaviour {
 	private void backToGame(){
 		// Time only resumes when the options screen isn't open, so options keep play paused.
 		apretado = false;
+		staticVars.stage2dPass.removeChild(salirMC);
 		if(!staticVars.enOptions)
 			Time.timeScale = 1f;
 	}

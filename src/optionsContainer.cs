@@ -290,9 +290,8 @@ public class optionsContainer{
 	
 
 		stage.addChild(staticVars.loadingMC);
-		// Scene name is "pista0" plus the level number, so only single-digit levels map to a
-		// scene.
-		UnityEngine.Application.LoadLevel("pista0"+staticVars.currentLevel);
+		// Every track is played in the one race scene.
+		UnityEngine.Application.LoadLevel("pista01");
 		
 		// Static state is reset after LoadLevel is requested; the load itself happens at end of
 		// frame.
@@ -419,7 +418,7 @@ public class optionsContainer{
 		// Any value other than "mp/h" flips to "mp/h", so an unset unit starts as miles.
 		if (staticVars.tipoVelocidad == "mp/h")
 		{
-			staticVars.tipoVelocidad ="km/h";
+			staticVars.tipoVelocidad ="kmh";
 			speedbMC.gotoAndStop(2);
         	
 		}

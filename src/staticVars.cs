@@ -1,10 +1,7 @@
 using UnityEngine;
 using System;
 using pumpkin;
-using pumpkin.utils;
-using pumpkin.Tweeners;
 using pumpkin.display;
-using pumpkin.geom;
 using pumpkin.events;
 using pumpkin.text;
 using Prime31;
@@ -206,6 +203,7 @@ public static class staticVars{
 		numAutosCambiados = 0;
 		flagIngameProgress = 0;
 		pierdeVida = false;
+		vida = 200;
 
 		MATRIX_ESPACIO = new float[2,16,2,35];
 		MATRIX_INDEX = new int[2,16,2];
