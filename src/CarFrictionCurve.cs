@@ -6,8 +6,8 @@ using UnityEngine;
 [System.Serializable]
 public class CarFrictionCurve
 {
-	public float grip = 2.0f;		// peak grip
+	public float grip = 4.0f;		// peak grip
 	public float peakSlip = 2.5f;	// slip of the peak grip
-	public float drift = 1.2f;		// grip left while sliding
+	public float drift = 2.4f;		// grip left while sliding
 	public float maxSlip = 8.0f;	// slip from which only the drift grip is left
 }

@@ -219,12 +219,14 @@ namespace UnityEngine
 			return null;
 		}
 
-		internal static IEnumerable<T> Live<T>() where T : Component
+		internal static List<T> Live<T>() where T : Component
 		{
-			foreach (GameObject g in all.ToArray())
+			List<T> l = new List<T>();
+			foreach (GameObject g in all)
 				if (!g.destroyed && g.activeInHierarchy)
-					foreach (Component c in g.comps.ToArray())
-						if (c is T && !c.destroyed) yield return (T)c;
+					foreach (Component c in g.comps)
+						if (c is T && !c.destroyed) l.Add((T)c);
+			return l;
 		}
 	}
 

@@ -15,8 +15,8 @@ namespace UnityEngine
 
 		internal static void Step(float dt)
 		{
-			List<WheelCollider> wheels = GameObject.Live<WheelCollider>().Where(w => w.enabled).ToList();
-			foreach (Rigidbody rb in GameObject.Live<Rigidbody>()) rb.Step(dt, wheels.Where(w => w.attachedRigidbody == rb).ToList());
+			ILookup<Rigidbody, WheelCollider> wheels = GameObject.Live<WheelCollider>().Where(w => w.enabled).ToLookup(w => w.attachedRigidbody);
+			foreach (Rigidbody rb in GameObject.Live<Rigidbody>()) rb.Step(dt, wheels[rb].ToList());
 		}
 	}
 
