@@ -54,7 +54,7 @@ public static class Program
 				break;
 			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1])); break;
 			case "tilt": Input.acceleration = new Vector3(F(a[1]), F(a[2]), F(a[3])); break;
-			case "axis": Input.SetAxis(a[1], F(a[2])); break;
+			case "axis": Input.SetAxis(string.Join(" ", a, 1, a.Length - 2), F(a[a.Length - 1])); break;
 			case "tap": Input.Tap(new Vector2(F(a[1]), F(a[2]))); break;
 			case "contact": Contact(a[1], a[2] == "enter", GameObject.Find(a[3]), GameObject.Find(a[4])); break;
 			case "push":
@@ -71,7 +71,7 @@ public static class Program
 				break;
 			case "show": Show(); break;
 			case "vars": Vars(); break;
-			case "obj": Obj(a[1]); break;
+			case "obj": Obj(string.Join(" ", a, 1, a.Length - 1)); break;
 			case "get": Get(a[1], a[2], a[3]); break;
 			default: Console.WriteLine("unknown command: " + a[0]); break;
 		}

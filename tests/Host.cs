@@ -11,6 +11,7 @@ using Xunit;
 public class Host
 {
 	public readonly string Prefs, Web;
+	public string Log;   // standard error of the last run: the game's Debug.Log lines
 
 	public Host(string adsConfig = "1,http://ads.example/banner.png,com.example.rescue")
 	{
@@ -31,16 +32,30 @@ public class Host
 		psi.Environment["GAME_WEB"] = Web;
 		using (Process p = Process.Start(psi))
 		{
-			p.ErrorDataReceived += (s, e) => { };
-			p.BeginErrorReadLine();
+			var log = p.StandardError.ReadToEndAsync();
 			var output = p.StandardOutput.ReadToEndAsync();
 			foreach (string c in commands) p.StandardInput.WriteLine(c);
 			p.StandardInput.Close();
 			p.WaitForExit();
 			string text = output.Result;
+			Log = log.Result;
 			Assert.DoesNotContain("error ", text);
+			Assert.DoesNotContain("Exception", Log);
 			return text;
 		}
+	}
+
+	// Saved progress, as an earlier run of the game would have left it.
+	public Host Saved(string key, int value)
+	{
+		File.AppendAllText(Prefs, "i\t" + key + "\t" + value + "\n");
+		return this;
+	}
+
+	public string Pref(string key)
+	{
+		string line = File.ReadAllLines(Prefs).LastOrDefault(l => l.Split('\t')[1] == key);
+		return line == null ? null : line.Split('\t')[2];
 	}
 
 	// The lines after the last line that starts with marker (a command's printout).
