@@ -375,7 +375,6 @@ namespace UnityEngine
 		public static float timeScale = 1f, fixedDeltaTime = 0.02f;
 		public static float deltaTime { get; internal set; }
 		public static float time { get; internal set; }
-		public static float realtimeSinceStartup { get; internal set; }
 	}
 
 	// The host's handle on the engine: scenes, one frame at a time, and hooks for the other stand-ins.
@@ -408,7 +407,6 @@ namespace UnityEngine
 			float dt = 1f / 60f * Time.timeScale;
 			Time.deltaTime = dt;
 			Time.time += dt;
-			Time.realtimeSinceStartup += 1f / 60f;
 			Input.BeginFrame();
 			List<Action> due = later;
 			later = new List<Action>();
