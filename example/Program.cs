@@ -56,6 +56,11 @@ public static class Program
 			case "tilt": Input.acceleration = new Vector3(F(a[1]), F(a[2]), F(a[3])); break;
 			case "axis": Input.SetAxis(string.Join(" ", a, 1, a.Length - 2), F(a[a.Length - 1])); break;
 			case "tap": Input.Tap(new Vector2(F(a[1]), F(a[2]))); break;
+			case "place":
+				Transform pt = GameObject.Find(a[1]).transform;
+				pt.position = new Vector3(F(a[2]), F(a[3]), F(a[4]));
+				if (a.Length > 7) pt.eulerAngles = new Vector3(F(a[5]), F(a[6]), F(a[7]));
+				break;
 			case "contact": Contact(a[1], a[2] == "enter", GameObject.Find(a[3]), GameObject.Find(a[4])); break;
 			case "push":
 				Dictionary<string, object> data = null;

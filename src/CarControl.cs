@@ -345,7 +345,7 @@ public class CarControl : MonoBehaviour
 				sombra.renderer.enabled = true;
 			}
 			if(posibleReset)
-				timeReset += staticVars.deltaTime;
+				timeReset += Time.deltaTime;
 			else
 				timeReset = 0;
 			

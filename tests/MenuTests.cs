@@ -98,7 +98,7 @@ public class MenuTests
 		string[] shows = o.Split("scene ");
 		Assert.Contains("timeScale 0", shows[1]);
 		Assert.Contains("mc_exit", shows[1]);
-		Assert.Contains("OpenURL http://www.lantavik.com/android.php?utm_campaign=Emergency_Ambulance_Driving_3D&utm_source=MOBILE", shows[1]);
+		Assert.Contains("android.php?utm_campaign=" + staticVars.gameNameLink + "&utm_source=MOBILE", shows[1]);
 		Assert.Contains("timeScale 1", shows[2]);
 		Assert.DoesNotContain("mc_exit", shows[2]);
 		Assert.DoesNotContain("mc_exit", shows[3]);

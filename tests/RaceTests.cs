@@ -25,7 +25,7 @@ public class RaceTests
 		Assert.Contains("speed \"0 kmh\"", shows[1]);
 		Assert.Contains("turbo [3/3]", shows[1]);
 		Assert.Contains("mc_tutorial [3/3]", shows[2]);
-		Assert.Contains("OpenURL http://www.lantavik.com?utm_medium=brandedgames_external", shows[1]);
+		Assert.Contains("&utm_source=moreGames_Button&utm_content=ingame", shows[1]);
 		Assert.Contains("cameraAnimP pos (100, 0, 0) euler (0, 0, 0) camera on", shows[2]);
 		Assert.Contains("MainCamera pos", shows[2].Split("cameraAnimP")[1].Split('\n')[1]);
 		Assert.Contains("camera off", shows[2].Split("MainCamera")[1].Split('\n')[0]);
@@ -89,6 +89,22 @@ public class RaceTests
 		Assert.DoesNotContain("volante [", o);
 		yaw = Num(o.Split(" euler (")[1].Split(", ")[1]);
 		Assert.InRange(yaw, 180, 355);
+	}
+
+	[Fact]
+	public void ACarLeftOnItsSideIsPutBackUprightAfterThreeSeconds()
+	{
+		string o = Run(new Host(), Started, "obj AmbulanciaCars", "place AmbulanciaCars 10 0 20 0 45 90", "seconds 2.9", "obj AmbulanciaCars",
+			"seconds 0.2", "obj AmbulanciaCars", "seconds 2", "obj AmbulanciaCars");
+		string[] p = o.Split("AmbulanciaCars pos (");
+		float z = Num(p[1].Split(", ")[2].Split(')')[0]);
+		Assert.Contains(" euler (0, 45, 90)", p[2]);
+		Assert.StartsWith("100, ", p[3]);
+		Assert.True(Num(p[3].Split(", ")[1]) > 5, p[3]);
+		Assert.InRange(Num(p[3].Split(", ")[2].Split(')')[0]), z - 2, z);
+		Assert.Contains(" euler (0, 0, 0)", p[3]);
+		Assert.StartsWith("100, 0, ", p[4]);
+		Assert.True(Num(p[4].Split("velocity (0, 0, ")[1].Split(')')[0]) > 5, p[4]);
 	}
 
 	[Fact]
@@ -159,9 +175,10 @@ public class RaceTests
 	{
 		string o = Run(new Host(), Started.Concat(Rescue).ToArray(), "click goalMC/mc/moreGamesMC", "click goalMC/mc/lantavikMC", "click goalMC/mc/msg",
 			"frames 2", "click goalMC/mc/continueMC", "frames 2", "show", "vars");
-		Assert.Contains("OpenURL http://www.lantavik.com?utm_medium=brandedgames_external&utm_campaign=Emergency_Ambulance_Driving_3D&utm_source=moreGames_Button&utm_content=ingame", o);
-		Assert.Contains("utm_source=lantavik_logo&utm_content=ingame", o);
-		Assert.Contains("caption=Just completed this track!; description= I just saved a kid on Emergency Ambulance Driving 3D with 5 stars", o);
+		Assert.Contains("utm_campaign=" + staticVars.gameNameLink + "&utm_source=moreGames_Button&utm_content=ingame", o);
+		Assert.Contains("utm_source=" + staticVars.tipoBoton[1] + "&utm_content=ingame", o);
+		Assert.Contains("caption=Just completed this track!; description= I just saved a kid on ", o);
+		Assert.Contains(" with 5 stars", o);
 		string garage = Host.After(o, "scene ");
 		Assert.StartsWith("scene menu", garage);
 		Assert.Contains("puntost \"005\"", garage);

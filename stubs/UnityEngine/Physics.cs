@@ -75,6 +75,8 @@ namespace UnityEngine
 			}
 			if (down.Count > 0) velocity = t.forward * speed;
 			Vector3 p = t.position + velocity * dt;
+			// The suspension settles a grounded body until its lowest wheel rests on the ground.
+			if (down.Count > 0) p.y -= Mathf.Max(0, down.Min(w => w.transform.position.y - w.radius));
 			if (p.y < 0)
 			{
 				p.y = 0;
