@@ -74,6 +74,7 @@ public static class Program
 				}
 				GameThrive.Deliver(string.Join(" ", words), data);
 				break;
+			case "facebook": Prime31.FacebookAndroid.acceptLogin = a[1] != "cancel"; break;
 			case "show": Show(); break;
 			case "vars": Vars(); break;
 			case "obj": Obj(string.Join(" ", a, 1, a.Length - 1)); break;

@@ -227,6 +227,8 @@ public class CarControl : MonoBehaviour
 		
 		ApplyTraction(WheelFL, m_frontMotorSlip, m_frontBrakeSlip, 0.0f);
 		ApplyTraction(WheelFR, m_frontMotorSlip, m_frontBrakeSlip, 0.0f);
+		ApplyTraction(WheelRL, m_rearMotorSlip, m_rearBrakeSlip, handbrakeInput);
+		ApplyTraction(WheelRR, m_rearMotorSlip, m_rearBrakeSlip, handbrakeInput);
 		
 		if (autoSteerLevel > 0.0f)
 		{

@@ -384,9 +384,9 @@ public class UniSwfControl : MonoBehaviour {
 				centerMC.visible=true;
 				centerMC.gotoAndStop(staticVars.currentLevel+1);
 
-				// This runs on every frame until poneHurry sets gameStarted, so several poneHurry
-				// calls can be queued during the wait.
-				Invoke("poneHurry",tiempoEsperaAnim);
+				// This runs on every frame until poneHurry sets gameStarted, so poneHurry is queued
+				// only while none is pending.
+				if(!IsInvoking("poneHurry")) Invoke("poneHurry",tiempoEsperaAnim);
 				Debug.Log("Q WEA  PASOA?!?!?!");
 			}else{
 
@@ -861,7 +861,7 @@ public class UniSwfControl : MonoBehaviour {
 	}
 
 	void sueltaVolante(CEvent e) {
-		staticVars.touchDer=3;
+		staticVars.touchIzq=3;
 
 		volante.removeEventListener(MouseEvent.MOUSE_UP,sueltaVolante);
 		volante.removeEventListener(MouseEvent.MOUSE_LEAVE,sueltaVolante);

@@ -160,6 +160,7 @@ public class autoTrafico : MonoBehaviour {
 		enCalle = 0;
 		chocado = 0;
 		faseEsquivar = 0;
+		idElegido = string.Empty;
 		sombra.renderer.enabled = true;
 		carroseria.renderer.enabled = true;
 		carroseria.renderer.material = materialN;
@@ -209,11 +210,12 @@ public class autoTrafico : MonoBehaviour {
 			this.CancelInvoke("mataAutoFueraCalle");//si colision    
 		}else if(colider.transform.tag == "autoTrafico" &&  chocado == 0){
 				ChoqueSound.Play();
-				rigidbody.AddRelativeForce(transform.TransformDirection(0,0,-100000));
+				rigidbody.AddForce(transform.TransformDirection(0,0,-100000));
 				// Within 15 degrees of its start heading the hit only cancels the swerve. Anything
 				// more counts as a wreck, and the car is killed after tiempoMuerte seconds.
-				if(Mathf.Abs(transform.eulerAngles.y - rotacionInicial.y) <= 15){
+				if(Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.y, rotacionInicial.y)) <= 15){
 					faseEsquivar = 0;
+					idElegido = string.Empty;
 				}else{
 					faseEsquivar = -1;
 					this.CancelInvoke("mataAutoChoque");//si no colision
@@ -230,7 +232,7 @@ public class autoTrafico : MonoBehaviour {
 			this.Invoke("mataAutoFueraCalle", tiempoMuerte);			
 		}else if(colider.transform.tag == "Player" && chocado == 0){
 			ChoqueSound.Play();
-			if(Mathf.Abs(transform.eulerAngles.y - rotacionInicial.y) > 15){
+			if(Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.y, rotacionInicial.y)) > 15){
 				enCalle = 2;
 				chocado = 1;
 				this.CancelInvoke("mataAutoChoque");//si no colision
@@ -483,7 +485,7 @@ public class autoTrafico : MonoBehaviour {
 	/// </summary>
 	void controlEsquivar(){
 		if(faseEsquivar == 0){//si no ha sido invocado aun
-			float diferenciaAngulos = Mathf.Abs(transform.eulerAngles.y-rotacionInicial.y);
+			float diferenciaAngulos = Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.y, rotacionInicial.y));
 			// Large gaps are slerped back; a gap under 2 degrees snaps straight.
 			if(diferenciaAngulos > 2){	
 				transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(rotacionInicial.x,rotacionInicial.y,rotacionInicial.z), staticVars.deltaTime * 2);
@@ -542,7 +544,7 @@ public class autoTrafico : MonoBehaviour {
 	
 	void enderesaAuto(){
 		transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(rotacionInicial.x,rotacionInicial.y,rotacionInicial.z), Time.deltaTime * 2);
-		if(Mathf.Abs(transform.eulerAngles.y-rotacionInicial.y) <= 2){
+		if(Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.y, rotacionInicial.y)) <= 2){
 			faseEsquivar = 0;
 			idElegido = string.Empty;
 			transform.eulerAngles = rotacionInicial;

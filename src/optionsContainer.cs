@@ -307,14 +307,14 @@ public class optionsContainer{
 	}
 	
 	private void mataOpciones(){
-		closebMC.addEventListener(MouseEvent.MOUSE_DOWN,closeOptions);//closeb
+		closebMC.removeEventListener(MouseEvent.MOUSE_DOWN,closeOptions);//closeb
 		
-		speedbMC.addEventListener(MouseEvent.MOUSE_DOWN,speed);//speedb
-		controlbMC.addEventListener(MouseEvent.MOUSE_DOWN,control);//controlb
-		mutebMC.addEventListener(MouseEvent.MOUSE_DOWN,mute);//muteb
+		speedbMC.removeEventListener(MouseEvent.MOUSE_DOWN,speed);//speedb
+		controlbMC.removeEventListener(MouseEvent.MOUSE_DOWN,control);//controlb
+		mutebMC.removeEventListener(MouseEvent.MOUSE_DOWN,mute);//muteb
 		
 		
-		moreoptbMC.addEventListener(MouseEvent.MOUSE_DOWN,moreGames);
+		moreoptbMC.removeEventListener(MouseEvent.MOUSE_DOWN,moreGames);
 		
 		stage.removeChild(centerOptMC);
 		stage.removeChild(topRightOptMC);

@@ -257,8 +257,8 @@ public static class staticVars{
 	}
 	
 	/// <summary>
-	/// Each dialog outcome re-attaches the button listener that compartirFace detaches at the start
-	/// of a share.
+	/// Each dialog outcome, and a failed login, re-attaches the button listener that compartirFace
+	/// detaches at the start of a share.
 	/// </summary>
 	static void FacebookManager_shareDialogFailedEvent (P31Error obj)
 	{
@@ -317,6 +317,8 @@ public static class staticVars{
 				FacebookAndroid.login();
 				FacebookManager.sessionOpenedEvent -=FacebookManager_sessionOpenedEvent;
 				FacebookManager.sessionOpenedEvent +=FacebookManager_sessionOpenedEvent;	
+				FacebookManager.loginFailedEvent -=FacebookManager_dialogFailedEvent;
+				FacebookManager.loginFailedEvent +=FacebookManager_dialogFailedEvent;
 			}else{	
 				entrarFacebook( parameters );
 			}

@@ -52,14 +52,17 @@ public class RaceTests
 	[Fact]
 	public void AmbulanceAcceleratesBoostsBrakesAndReverses()
 	{
-		string o = Run(new Host(), Started, "seconds 3", "vars", "show", "click botRight/turbo", "frames 9", "vars", "show", "click botRight/turbo", "frames 9", "vars",
-			"press botRight/freno", "seconds 1", "vars", "seconds 3", "get AmbulanciaCars CarControl gearInput", "release botRight/freno", "frames 3",
+		string o = Run(new Host(), Started, "seconds 3", "vars", "show", "get AmbulanciaCars/WheelRL CarWheel motorInput", "click botRight/turbo", "frames 9", "vars", "show", "click botRight/turbo", "frames 9", "vars",
+			"press botRight/freno", "seconds 1", "vars", "get AmbulanciaCars/WheelRR CarWheel brakeInput", "seconds 3", "get AmbulanciaCars CarControl gearInput", "release botRight/freno", "frames 3",
 			"get AmbulanciaCars CarControl gearInput");
 		string[] v = o.Split("deltaTime");
 		float driving = Num(Host.Var(v[1], "velocidadAuto"));
 		Assert.True(driving > 20, "speed " + driving);
 		Assert.Contains("speed \"" + System.Math.Round(driving * 2.67f, System.MidpointRounding.AwayFromZero) + " kmh\"", v[1]);
 		Assert.Contains("turbo [1/3]", v[1]);
+		// The rear wheels drive and brake too.
+		Assert.True(Num(Host.Var(v[1], "AmbulanciaCars/WheelRL CarWheel motorInput")) > 0);
+		Assert.True(Num(Host.Var(v[4], "AmbulanciaCars/WheelRR CarWheel brakeInput")) > 0);
 		Assert.Equal("2", Host.Var(v[2], "palanca"));
 		float boost = Num(Host.Var(v[2], "velocidadAuto"));
 		Assert.InRange(boost, driving + 25 - 3, driving + 25 + 3);
@@ -101,7 +104,7 @@ public class RaceTests
 		Assert.Contains(" euler (0, 45, 90)", p[2]);
 		Assert.StartsWith("100, ", p[3]);
 		Assert.True(Num(p[3].Split(", ")[1]) > 5, p[3]);
-		Assert.InRange(Num(p[3].Split(", ")[2].Split(')')[0]), z - 2, z);
+		Assert.InRange(Num(p[3].Split(", ")[2].Split(')')[0]), z - 2.5f, z);
 		Assert.Contains(" euler (0, 0, 0)", p[3]);
 		Assert.StartsWith("100, 0, ", p[4]);
 		Assert.True(Num(p[4].Split("velocity (0, 0, ")[1].Split(')')[0]) > 5, p[4]);
@@ -139,7 +142,8 @@ public class RaceTests
 	public void CountdownAtZeroLosesAndTheShareButtonPostsTheLostText()
 	{
 		Host host = new Host();
-		string o = Run(host, Started, "seconds 152", "show", "vars", "click goalMC/mc/msg", "frames 2", "click goalMC/mc/msg", "frames 2",
+		string o = Run(host, Started, "seconds 152", "show", "vars", "facebook cancel", "click goalMC/mc/msg", "frames 2", "click goalMC/mc/msg", "frames 2",
+			"click goalMC/mc/msg", "frames 2",
 			"click goalMC/mc/retryMC", "frames 3", "show", "vars");
 		string[] v = o.Split("deltaTime");
 		Assert.Contains("center [13/14]", v[0]);
@@ -148,8 +152,8 @@ public class RaceTests
 		Assert.Equal("-1", Host.Var(v[1], "flagIngameProgress"));
 		Assert.Equal("GAME OVER", Host.Var(v[1], "tipoShare"));
 		Assert.Contains("AdMob displayInterstital", v[0]);
-		// The first share logs in; each dialog outcome re-arms the button for the next one.
-		Assert.Contains("Facebook login", v[1]);
+		// A cancelled login and each dialog outcome re-arm the button: the next share logs in again.
+		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(v[1], "Facebook login").Count);
 		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(v[1], "Facebook share caption=Playing this track; description=I'm trying to save a kid").Count);
 		Assert.Contains("mc_tutorial [1/3]", v[1]);
 		Assert.Equal("4", Host.Var(v[2], "faseMenu"));

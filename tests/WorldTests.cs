@@ -21,9 +21,10 @@ public class WorldTests
 	public void TrafficDrivesSwervesFadesAfterACrashAndRespawnsWhenItsLaneIsFree()
 	{
 		string o = Run(new Host(), "frames 6", "obj autoTrafico0", "obj autoTrafico100", "contact trigger enter autoTrafico8 autoTrafico6", "frames 6", "obj autoTrafico8",
-			"contact collision enter autoTrafico0 vereda", "contact collision enter autoTrafico2 vereda", "seconds 3", "obj autoTrafico0/carroseria", "obj autoTrafico8",
+			"contact trigger enter autoTrafico2 autoTrafico0", "contact collision enter autoTrafico0 vereda", "contact collision enter autoTrafico2 vereda", "seconds 3", "obj autoTrafico0/carroseria", "obj autoTrafico8",
 			"seconds 1.1", "get autoTrafico0 autoTrafico reaparicionFlag", "get autoTrafico2 autoTrafico reaparicionFlag", "obj autoTrafico2/carroseria", "obj autoTrafico0",
-			"contact trigger exit autoTrafico4 finPistaS2", "frames 4", "get autoTrafico2 autoTrafico reaparicionFlag", "obj autoTrafico2/carroseria");
+			"contact trigger exit autoTrafico4 finPistaS2", "frames 4", "get autoTrafico2 autoTrafico reaparicionFlag", "obj autoTrafico2/carroseria",
+			"contact trigger enter autoTrafico2 autoTrafico0", "get autoTrafico2 autoTrafico faseEsquivar");
 		// Level 1 puts horizontal cars in row 0 and vertical ones in column 2, each a slot of 90 behind the last.
 		float[] p = Vec(o, "autoTrafico0", "pos", 0);
 		Assert.InRange(p[0], -90, -88);
@@ -42,6 +43,31 @@ public class WorldTests
 		Assert.InRange(Vec(o, "autoTrafico0", "pos", 1)[0], 0, 2);
 		Assert.Contains("autoTrafico2 autoTrafico reaparicionFlag = 0", o);
 		Assert.Contains("renderer on color (1, 1, 1, 1)", o.Split("autoTrafico2/carroseria pos")[2]);
+		// A car that crashed while swerving swerves again after its respawn.
+		Assert.Contains("autoTrafico2 autoTrafico faseEsquivar = 3", o);
+	}
+
+	[Fact]
+	public void TrafficBumpsPushBackAndOnlyWreckATurnedCarAndSwervesEndStraightOnEitherSide()
+	{
+		string o = Run(new Host(), "frames 6", "contact collision enter autoTrafico8 autoTrafico6", "frames 1", "obj autoTrafico8",
+			"contact trigger enter autoTrafico8 autoTrafico6", "seconds 0.5", "get autoTrafico8 autoTrafico faseEsquivar", "contact collision enter autoTrafico8 autoTrafico6",
+			"seconds 1", "contact trigger enter autoTrafico8 autoTrafico6", "get autoTrafico8 autoTrafico faseEsquivar",
+			"place autoTrafico101 -20 0 50 0 -5 0", "contact collision enter autoTrafico101 autoTrafico103", "get autoTrafico101 autoTrafico chocado",
+			"contact trigger enter autoTrafico103 autoTrafico101", "contact trigger enter autoTrafico107 autoTrafico105", "get autoTrafico107 autoTrafico anguloEsquivar",
+			"seconds 3", "get autoTrafico107 autoTrafico faseEsquivar", "obj autoTrafico107");
+		// The bump pushes the car back along its heading (90), not sideways.
+		Assert.Equal(new float[] { 6, 0, 0 }, Vec(o, "autoTrafico8", "velocity"));
+		// A bump while it straightens out of a swerve leaves the car free to swerve again.
+		string[] fase = o.Split("autoTrafico8 autoTrafico faseEsquivar = ");
+		Assert.StartsWith("5\n", fase[1]);
+		Assert.StartsWith("3\n", fase[2]);
+		// 5 degrees to the left of a heading of 0 is still a light bump.
+		Assert.Contains("autoTrafico101 autoTrafico chocado = 0", o);
+		// A swerve to the left of a heading of 0 ends straight.
+		Assert.Contains("autoTrafico107 autoTrafico anguloEsquivar = -20", o);
+		Assert.Contains("autoTrafico107 autoTrafico faseEsquivar = 0", o);
+		Assert.Equal(0, Vec(o, "autoTrafico107", "euler")[1]);
 	}
 
 	[Fact]

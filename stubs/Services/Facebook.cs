@@ -17,11 +17,18 @@ namespace Prime31
 		public static event Action<P31Error> shareDialogFailedEvent;
 		public static event Action<Dictionary<string, object>> shareDialogSucceededEvent;
 		public static event Action sessionOpenedEvent;
+		public static event Action<P31Error> loginFailedEvent;
 
 		internal static void raiseSessionOpened()
 		{
 			if(sessionOpenedEvent != null)
 				sessionOpenedEvent();
+		}
+
+		internal static void raiseLoginFailed(P31Error error)
+		{
+			if(loginFailedEvent != null)
+				loginFailedEvent(error);
 		}
 
 		internal static void raiseShareDialogSucceeded(Dictionary<string, object> parameters)
@@ -34,6 +41,8 @@ namespace Prime31
 	public static class FacebookAndroid
 	{
 		static bool sessionOpen;
+		// The user's answer to the next login dialog; the host's "facebook cancel" sets it to false.
+		public static bool acceptLogin = true;
 
 		public static bool isSessionValid()
 		{
@@ -41,10 +50,13 @@ namespace Prime31
 			return sessionOpen;
 		}
 
-		// The session opens on the next frame, as the real login answers later.
+		// The session opens (or the login fails) on the next frame, as the real login answers later.
 		public static void login()
 		{
 			Console.WriteLine("Facebook login");
+			bool accept = acceptLogin;
+			acceptLogin = true;
+			if (!accept) { EngineHost.Later(() => FacebookManager.raiseLoginFailed(new P31Error { message = "login cancelled" })); return; }
 			EngineHost.Later(() => { sessionOpen = true; FacebookManager.raiseSessionOpened(); });
 		}
 

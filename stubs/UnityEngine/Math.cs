@@ -195,6 +195,8 @@ namespace UnityEngine
 		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float InverseLerp(float a, float b, float v) { return a != b ? Clamp01((v - a) / (b - a)) : 0; }
+		// The shortest turn from current to target, in (-180, 180].
+		public static float DeltaAngle(float current, float target) { float d = (float)(((target - current) % 360 + 540) % 360 - 180); return d == -180 ? 180 : d; }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Tan(float f) { return (float)Math.Tan(f); }
