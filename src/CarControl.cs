@@ -290,7 +290,7 @@ public class CarControl : MonoBehaviour
 
 		if (readUserInput)
 		{
-			contAtascado += staticVars.deltaTime;
+			contAtascado += Time.deltaTime;
 			if(contAtascado >= segundosAtascados){
 				contAtascado = 0;
 				// Every segundosAtascados seconds, a car that moved less than about half a unit is

@@ -388,7 +388,7 @@ public class autoTrafico : MonoBehaviour {
 				}
 				
 				if(posibleReset){
-					timeReset = timeReset+staticVars.deltaTime;
+					timeReset = timeReset+Time.deltaTime;
 				}else{
 					timeReset = 0f;
 				}

@@ -20,8 +20,8 @@ public class WorldTests
 	[Fact]
 	public void TrafficDrivesSwervesFadesAfterACrashAndRespawnsWhenItsLaneIsFree()
 	{
-		string o = Run(new Host(), "frames 6", "obj autoTrafico0", "obj autoTrafico100", "contact trigger enter autoTrafico8 autoTrafico6", "frames 6", "obj autoTrafico8",
-			"contact trigger enter autoTrafico2 autoTrafico0", "contact collision enter autoTrafico0 vereda", "contact collision enter autoTrafico2 vereda", "seconds 3", "obj autoTrafico0/carroseria", "obj autoTrafico8",
+		string o = Run(new Host(), "frames 6", "obj autoTrafico0", "obj autoTrafico100", "place autoTrafico10 -300 0 10 0 90 90", "contact trigger enter autoTrafico8 autoTrafico6", "frames 6", "obj autoTrafico8",
+			"contact trigger enter autoTrafico2 autoTrafico0", "contact collision enter autoTrafico0 vereda", "contact collision enter autoTrafico2 vereda", "seconds 3", "obj autoTrafico0/carroseria", "obj autoTrafico8", "get autoTrafico10 autoTrafico reaparicionFlag",
 			"seconds 1.1", "get autoTrafico0 autoTrafico reaparicionFlag", "get autoTrafico2 autoTrafico reaparicionFlag", "obj autoTrafico2/carroseria", "obj autoTrafico0",
 			"contact trigger exit autoTrafico4 finPistaS2", "frames 4", "get autoTrafico2 autoTrafico reaparicionFlag", "obj autoTrafico2/carroseria",
 			"contact trigger enter autoTrafico2 autoTrafico0", "get autoTrafico2 autoTrafico faseEsquivar");
@@ -37,6 +37,8 @@ public class WorldTests
 		Assert.Equal(90, Vec(o, "autoTrafico8", "euler", 1)[1]);
 		Assert.InRange(Vec(o, "autoTrafico0/carroseria", "color", 0)[3], 0.1f, 0.6f);
 		Assert.Contains("autoTrafico0 autoTrafico reaparicionFlag = 0", o);
+		// A car left on its side fades after 3 s.
+		Assert.Contains("autoTrafico10 autoTrafico reaparicionFlag = 1", o);
 		Assert.Contains("autoTrafico2 autoTrafico reaparicionFlag = 2", o);
 		Assert.Contains("autoTrafico2/carroseria pos", o);
 		Assert.Contains("renderer off", o.Split("autoTrafico2/carroseria pos")[1].Split('\n')[0]);
