@@ -8,7 +8,6 @@ namespace Prime31
 {
 	public class P31Error
 	{
-		public string message;
 	}
 
 	public static class FacebookManager
@@ -56,7 +55,7 @@ namespace Prime31
 			Console.WriteLine("Facebook login");
 			bool accept = acceptLogin;
 			acceptLogin = true;
-			if (!accept) { EngineHost.Later(() => FacebookManager.raiseLoginFailed(new P31Error { message = "login cancelled" })); return; }
+			if (!accept) { EngineHost.Later(() => FacebookManager.raiseLoginFailed(new P31Error())); return; }
 			EngineHost.Later(() => { sessionOpen = true; FacebookManager.raiseSessionOpened(); });
 		}
 
