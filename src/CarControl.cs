@@ -589,7 +589,6 @@ public class CarControl : MonoBehaviour
 		Wheel.brakeInput = brakeSlip;
 	}
 	public void reseteaBody(){
-		rigidbody.velocity = transform.TransformDirection(0, 0, 00.0f);
 		rigidbody.velocity = Vector3.zero;
 		rigidbody.angularVelocity = Vector3.zero;
 		rigidbody.inertiaTensorRotation = Quaternion.identity;

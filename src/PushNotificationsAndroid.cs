@@ -9,7 +9,7 @@ public class PushNotificationsAndroid : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
-		GameThrive.Init(new GameThrive.NotificationReceived(HandleNotification));
+		GameThrive.Init(HandleNotification);
 
 		DontDestroyOnLoad(transform);
 	}

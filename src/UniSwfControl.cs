@@ -96,7 +96,6 @@ public class UniSwfControl : MonoBehaviour {
 			tutorialMC.y=Screen.height/2.0f;
 
 			goalMC=new MovieClip("swfs/main01.swf:goalMC"); 
-			goalMC=new MovieClip("swfs/main01.swf:goalMC"); 
 			goalMC.scaleY=Screen.height/640.0f; 
 			goalMC.scaleX=Screen.width/1136.0f;
 			goalMC.x=	Screen.width/2.0f;
@@ -836,9 +835,6 @@ public class UniSwfControl : MonoBehaviour {
 		
 		staticVars.volanteGiro= giro;
 
-
-
-		Vector2 datos=new Vector2(stage.mouseX,stage.mouseY);
 	}
 	void apretaPalanca(CEvent e) {
 

@@ -260,14 +260,14 @@ public class autoTrafico : MonoBehaviour {
 		}else if(colider.tag == "finPistaS2" && sentido == 2){//si colision		
 			mataAutoReset();
 		}else if(colider.tag == "autoTrafico"){
-			autoTrafico coche = colider.transform.GetComponent<autoTrafico>() as autoTrafico;
+			autoTrafico coche = colider.transform.GetComponent<autoTrafico>();
 			// The car swerves around only one slower car at a time, and only while it isn't
 			// already swerving.
 			if(idElegido == string.Empty && velocidad > coche.velocidad && faseEsquivar == 0){		
 				idElegido = colider.transform.GetInstanceID().ToString();
 				// The integer Random.Range returns 0 or 1, which picks the side at random. This
 				// local shadows the field sentido.
-				int sentido = (int) Mathf.Round(UnityEngine.Random.Range(0, 2));
+				int sentido = UnityEngine.Random.Range(0, 2);
 				if(sentido == 1){
 					anguloEsquivar = anguloVolante;
 				}else{
@@ -419,8 +419,7 @@ public class autoTrafico : MonoBehaviour {
 					// lane difference times the spacing: lane 2 to lane 4 with a spacing of 100
 					// moves the car by 200.
 					int idMatrixF = staticVars.cambiaAutosParametros[3]+1;
-					int div = idMatrix;
-					int aux = idMatrixF - div;
+					int aux = idMatrixF - idMatrix;
 					float rango = staticVars.separacionCruces * aux;
 					
 					transform.position = new Vector3(transform.position.x-rango,transform.position.y,transform.position.z);
@@ -429,8 +428,7 @@ public class autoTrafico : MonoBehaviour {
 					idMatrix = idMatrixF;
 				}else if(ejePolar == "x"){
 					int idMatrixF = staticVars.cambiaAutosParametros[3]+1;
-					int div = idMatrix;
-					int aux = idMatrixF - div;
+					int aux = idMatrixF - idMatrix;
 					float rango = staticVars.separacionCruces * aux;
 					
 					transform.position = new Vector3(transform.position.x,transform.position.y,transform.position.z+rango);
@@ -441,8 +439,7 @@ public class autoTrafico : MonoBehaviour {
 			}else{
 				if(ejePolar == "z"){
 					int idMatrixF = staticVars.cambiaAutosParametros[3]-1;
-					int div = idMatrix;
-					int aux = idMatrixF - div;
+					int aux = idMatrixF - idMatrix;
 					float rango = staticVars.separacionCruces * aux;
 					
 					transform.position = new Vector3(transform.position.x-rango,transform.position.y,transform.position.z);
@@ -451,8 +448,7 @@ public class autoTrafico : MonoBehaviour {
 					idMatrix = idMatrixF;
 				}else if(ejePolar == "x"){
 					int idMatrixF = staticVars.cambiaAutosParametros[3]-1;
-					int div = idMatrix;
-					int aux = idMatrixF - div;
+					int aux = idMatrixF - idMatrix;
 					float rango = staticVars.separacionCruces * aux;
 					
 					transform.position = new Vector3(transform.position.x,transform.position.y,transform.position.z+rango);
@@ -495,7 +491,7 @@ public class autoTrafico : MonoBehaviour {
 			}
 		}else if(faseEsquivar == 2){//esquivar auto
 			if(revisionDerecha == 0 && revisionIzquierda == 0){
-				int sentido = (int) Mathf.Round(UnityEngine.Random.Range(0, 2));
+				int sentido = UnityEngine.Random.Range(0, 2);
 				if(sentido == 1){
 					anguloEsquivar = anguloVolante;
 				}else{

@@ -14,7 +14,6 @@ public class flecha : MonoBehaviour {
 		pivot = new GameObject().transform;
 		pivot.name = "EL GIRADOR";
 		
-		Vector3 initialposition = new Vector3(0,0,0);
 		pivot.position = center.position;
 		float distance = Vector3.Distance(center.position, transform.position );
 		pivot.LookAt( tracking );
@@ -26,7 +25,7 @@ public class flecha : MonoBehaviour {
 		transform.localEulerAngles = new Vector3(0,180,0);
 		// The pivot follows hijo, and Update only turns it to face the target.
 		pivot.parent = hijo.transform;
-		pivot.localPosition = initialposition;
+		pivot.localPosition = Vector3.zero;
 	}
 	
 	// Update is called once per frame

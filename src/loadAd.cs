@@ -116,7 +116,7 @@ public class loadAd : MonoBehaviour {
 				
 				adBoton.scale = scale;
 				// The button is anchored to the top-right corner.
-				adBoton.position = new Vector3((float)(Screen.width-(int)adBoton.width),0f,0);
+				adBoton.position = new Vector3(Screen.width-(int)adBoton.width,0f,0);
 				adBoton.manager.material.mainTexture = imagen;
 			}	
 	}

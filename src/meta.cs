@@ -81,7 +81,6 @@ public class meta : MonoBehaviour {
 			gameFlag=-1;
 			
 			car.transform.position=transform.position;
-			Vector3 tmpDir=new Vector3(car.transform.eulerAngles.x, angulo, car.transform.eulerAngles.z);
 			camaraPrincipal.enabled=false;
 			camara3.enabled=true;
 			

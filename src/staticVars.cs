@@ -262,17 +262,17 @@ public static class staticVars{
 	/// </summary>
 	static void FacebookManager_shareDialogFailedEvent (P31Error obj)
 	{
-		facebookButton.addEventListener(MouseEvent.CLICK, new EventDispatcher.EventCallback(compartirFace));
+		facebookButton.addEventListener(MouseEvent.CLICK, compartirFace);
 	}
 
 	static void FacebookManager_shareDialogSucceededEvent (Dictionary<string, object> obj)
 	{
-		facebookButton.addEventListener(MouseEvent.CLICK, new EventDispatcher.EventCallback(compartirFace));
+		facebookButton.addEventListener(MouseEvent.CLICK, compartirFace);
 	}
 
 	static void FacebookManager_dialogFailedEvent (P31Error obj)
 	{
-		facebookButton.addEventListener(MouseEvent.CLICK, new EventDispatcher.EventCallback(compartirFace));
+		facebookButton.addEventListener(MouseEvent.CLICK, compartirFace);
 	}
 	
 	/// <summary>
@@ -283,7 +283,7 @@ public static class staticVars{
 	{	
 		if(!pcVersion)
 		{
-			facebookButton.removeEventListener(MouseEvent.CLICK, new EventDispatcher.EventCallback(compartirFace));
+			facebookButton.removeEventListener(MouseEvent.CLICK, compartirFace);
 
 			// Any tipoShare other than "GAME OVER" is shared as a completed track.
 			if(tipoShare == "GAME OVER")
