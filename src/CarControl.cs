@@ -488,9 +488,9 @@ public class CarControl : MonoBehaviour
 	{
 		float wheelPeakSlip = Wheel.getForwardPeakSlip();
 		float wheelMaxSlip = Wheel.getForwardMaxSlip();
-		WheelHit CorrectCollider = new WheelHit();
+		WheelHit wheelHit = new WheelHit();
 		float finalMotorSlip;
-		bool groundHit = Wheel.getWheelCollider().GetGroundHit(out CorrectCollider);
+		bool groundHit = Wheel.getWheelCollider().GetGroundHit(out wheelHit);
 		
 		// motor
 		{
@@ -504,12 +504,12 @@ public class CarControl : MonoBehaviour
 				Vector3 heading = q * Wheel.transform.forward;
 				
 				// Relative velocity (what the wheel thinks its doing relative to the ground).
-				Vector3 velocity = rigidbody.GetPointVelocity(CorrectCollider.point);
-				if (CorrectCollider.collider.attachedRigidbody)
+				Vector3 velocity = rigidbody.GetPointVelocity(wheelHit.point);
+				if (wheelHit.collider.attachedRigidbody)
 				{
 					// Slip is measured against the surface's own motion, so a moving platform
 					// counts as standing still.
-					velocity -= CorrectCollider.collider.attachedRigidbody.GetPointVelocity(CorrectCollider.point);
+					velocity -= wheelHit.collider.attachedRigidbody.GetPointVelocity(wheelHit.point);
 				}
 				// How fast is the wheel actually moving forwards, backwards.
 				float actualSpeed = Mathf.Abs(Vector3.Dot(velocity, heading));

@@ -606,20 +606,20 @@ public class UniSwfControlGarage : MonoBehaviour
 			
 			//voy a mirar si esta pasado de nivel o no 
 			
-			Sprite x = e.target as Sprite;
+			Sprite clicked = e.target as Sprite;
 			// The clicked sprite's grandparent is the mission clip, named "m0N". Substring(2)
 			// takes the characters after the "m0" prefix; for example, "m03" gives track 3.
-			MovieClip y = x.parent.parent as MovieClip;
+			MovieClip mission = clicked.parent.parent as MovieClip;
 			
-			Debug.Log(y.name);
+			Debug.Log(mission.name);
 			
-			Debug.Log(y.name.Substring(2));
+			Debug.Log(mission.name.Substring(2));
 			
 			
 			// Clicks on locked missions (frame 1) are ignored.
-			if(y.currentFrame != 1){
+			if(mission.currentFrame != 1){
 			
-				indexPista = int.Parse(y.name.Substring(2));
+				indexPista = int.Parse(mission.name.Substring(2));
 				
 				adObsadex.enabled = false;
 				
