@@ -305,7 +305,7 @@ public class CarControl : MonoBehaviour
 			staticVars.velocidadAuto = new Vector2(Vector3.Dot(rigidbody.velocity, transform.forward), Vector3.Dot(rigidbody.velocity, transform.right)).magnitude;
 			if(enSuelo()){
 				if(staticVars.palanca == 3 && staticVars.velocidadAuto > 40.0f){
-					rigidbody.velocity = transform.TransformDirection(0, 0, 40.0f);
+					rigidbody.velocity = transform.TransformDirection(0, 0, Mathf.Sign(Vector3.Dot(rigidbody.velocity, transform.forward)) * 40.0f);
 				}
 				// While boosting on the ground, velocity is forced to the target along the car's
 				// forward axis, whether above or below it.

@@ -53,7 +53,7 @@ public class RaceTests
 	public void AmbulanceAcceleratesBoostsBrakesAndReverses()
 	{
 		string o = Run(new Host(), Started, "seconds 3", "vars", "show", "get AmbulanciaCars/WheelRL CarWheel motorInput", "click botRight/turbo", "frames 9", "vars", "show", "click botRight/turbo", "frames 9", "vars",
-			"press botRight/freno", "seconds 1", "vars", "get AmbulanciaCars/WheelRR CarWheel brakeInput", "seconds 3", "get AmbulanciaCars CarControl gearInput", "release botRight/freno", "frames 3",
+			"press botRight/freno", "seconds 1", "vars", "get AmbulanciaCars/WheelRR CarWheel brakeInput", "seconds 3", "get AmbulanciaCars CarControl gearInput", "seconds 1", "obj AmbulanciaCars", "release botRight/freno", "frames 3",
 			"get AmbulanciaCars CarControl gearInput");
 		string[] v = o.Split("deltaTime");
 		float driving = Num(Host.Var(v[1], "velocidadAuto"));
@@ -73,6 +73,8 @@ public class RaceTests
 		Assert.InRange(dropped, Math.Min(boost - 20, 40) - 2, Math.Min(boost - 20, 40) + 0.5f);
 		Assert.True(Num(Host.Var(v[4], "velocidadAuto")) < dropped - 8);
 		Assert.StartsWith("-1\n", o.Split("gearInput = ")[1]);
+		// Held on, reverse passes 40 and is capped backward, heading 0: the car keeps going back.
+		Assert.True(Num(o.Split("euler (0, 0, 0) velocity (")[1].Split(", ")[2].Split(')')[0]) < -30, o.Split("AmbulanciaCars pos")[1]);
 		Assert.StartsWith("1\n", o.Split("gearInput = ")[2]);
 	}
 
